@@ -1,4 +1,3 @@
-using belvolor.Savedata;
 using UnityEngine;
 
 public class MenuLevelConfig : BaseConfig
