@@ -59,3 +59,161 @@ public class MainGameTests
         Assert.Equal(2, Number("Level"));
     }
 }
+
+public class MainGameRunTests
+{
+    [Fact]
+    public void ClearingAllSevenLevelsEndsTheRunAndGoesBackToTheMenu()
+    {
+        Start("MainGame");
+        for (int level = 1; level <= 6; level++)
+        {
+            Assert.Equal(level, Number("Level"));
+            ClearLevel();
+        }
+        Assert.Equal(7, Number("Level"));
+        WaitFor(() => Showing("TapToContinue"), 40, true);
+        Assert.Equal("all-clear-rating", SpriteOf("SuccessRating"));
+        Assert.Contains("[analytics] StageClear", Printed());
+        WaitFor(() => Obj("FailurePanel").GetComponent<UnityEngine.UI.Button>() != null, 5);
+        Do("click FailurePanel");
+        WaitFor(() => Scene == "GameMenu", 5);
+        Assert.Empty(Engine.Exceptions);
+        Assert.True(PlayerPrefs.GetInt("score") > 0);
+    }
+}
+
+public class SkillNoteTests
+{
+    [Theory]
+    [InlineData(4, 6)]   // level 4 throws a barrel: hold A, let go to kick the bomb
+    [InlineData(5, 5)]   // level 5 throws the six-object skill: hold B for two beats
+    public void AHeldSkillNoteScoresSixComboOnItsPressAndRelease(int level, int type)
+    {
+        Start("MainGame");
+        while (Number("Level") < level) ClearLevel();
+        WaitFor(() => NextNote != null && NextNote.GOType == type, 20, true);
+        var skill = NextNote;
+        int combo = Number("Combo");
+        WaitFor(() => !Controller.noteList.Contains(skill), 10, true);
+        Assert.Equal(combo + 6, Number("Combo"));
+        Assert.Equal(10, Life);
+    }
+}
+
+public class DeathTests
+{
+    /// <summary>Hits the first two objects, then lets the rest fall until the player dies.</summary>
+    static int DieWithAScore()
+    {
+        Start("MainGame");
+        WaitFor(() => Controller.noteList.Count == 0 && Number("Score") > 3, 10, true);
+        int score = Number("Score");
+        WaitFor(() => Showing("FailRating"), 20);
+        return score;
+    }
+
+    [Fact]
+    public void DeathShowsTheResultAndSavesAndPostsTheBestScore()
+    {
+        int score = DieWithAScore();
+        Assert.Equal("died-rating0", SpriteOf("FailRating"));
+        Assert.Equal(score, Number("ScoreDigit"));
+        Assert.Equal(score, PlayerPrefs.GetInt("score"));
+        string printed = Printed();
+        Assert.Contains("[analytics] Dead songName=Shooting01", printed);
+        Assert.Contains("Social.ReportScore " + score, printed);
+        Assert.True(Showing("RestartButton") && Showing("BackButton") && Showing("ReviveButton"));
+    }
+
+    [Fact]
+    public void RestartShowsAnInterstitialAndStartsAgainAtLevelOne()
+    {
+        DieWithAScore();
+        Do("click RestartButton");
+        string printed = Printed();
+        Assert.Contains("[ad] interstitial shown", printed);
+        Assert.Contains("[analytics] Restart RestartCount=", printed);
+        WaitFor(() => Controller.GetMusicPlaying(), 10);
+        Assert.Equal(1, Number("Level"));
+        Assert.Equal(0, Number("Score"));
+        Assert.Equal(10, Life);
+    }
+
+    [Fact]
+    public void ReviveWatchesARewardAdAndGoesOnTwoWavesBackUntilNoRevivesAreLeft()
+    {
+        Start("MainGame");
+        WaitFor(() => Showing("FailRating"), 20);
+        for (int revive = 3; revive > 0; revive--)
+        {
+            float died = Now;
+            Assert.Equal("revive", SpriteOf("ReviveButton"));
+            Do("click ReviveButton");
+            Assert.Contains("[ad] reward video watched", Printed());
+            Assert.Equal(revive - 1, ((MainGameController)Controller).RebornCount);
+            WaitFor(() => Controller.GetMusicPlaying(), 5);
+            Assert.Equal(System.Math.Max(0, died - 4), Now, 1);
+            Assert.Equal(10, Life);
+            WaitFor(() => Showing("FailRating"), 20);
+        }
+        Assert.Equal("revive-off", SpriteOf("ReviveButton"));
+        Assert.Equal("no clickable ReviveButton", Program.Execute("click ReviveButton"));
+    }
+
+    [Fact]
+    public void BackShowsAnInterstitialAndReturnsToTheMenu()
+    {
+        DieWithAScore();
+        Do("click BackButton");
+        Assert.Contains("[ad] interstitial shown", Printed());
+        WaitFor(() => Scene == "GameMenu", 5);
+        Do("wait 0.1");
+        Assert.True(Obj("MusicSynthController").GetComponent<MusicSynthController>().GetMusicPlaying());
+    }
+}
+
+public class InterruptionTests
+{
+    [Fact]
+    public void PauseStopsTheMusicAndResumeCountsDownFirst()
+    {
+        Start("MainGame");
+        Do("wait 1", "click PauseButton");
+        Assert.True(Showing("PausePanel"));
+        Assert.False(Controller.GetMusicPlaying());
+        float paused = Now;
+        Do("wait 2");
+        Assert.Equal(paused, Now);
+        Do("click ResumeButton", "wait 1.1");
+        Assert.Equal("2", SpriteOf("CountDown"));
+        Assert.Contains("[sound] countdown", Printed());
+        Do("wait 2.1");
+        Assert.True(Controller.GetMusicPlaying());
+        Assert.False(Showing("CountDown"));
+    }
+
+    [Fact]
+    public void EscapePausesAndQuitGoesToTheMenu()
+    {
+        Start("MainGame");
+        Do("wait 1", "key escape");
+        Assert.True(Showing("PausePanel"));
+        Do("click MenuButton", "wait 0.1");
+        Assert.Equal("GameMenu", Scene);
+    }
+
+    [Fact]
+    public void LosingFocusStopsTimeAndReturningCountsDownBeforePlayGoesOn()
+    {
+        Start("MainGame");
+        Do("wait 1", "focus off", "wait 1");
+        Assert.Equal(0, Time.timeScale);
+        Assert.False(Controller.GetMusicPlaying());
+        Do("focus on", "wait 2");
+        Assert.True(Showing("CountDown"));
+        Do("wait 1.1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Controller.GetMusicPlaying());
+    }
+}
