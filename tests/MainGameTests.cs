@@ -217,3 +217,72 @@ public class InterruptionTests
         Assert.True(Controller.GetMusicPlaying());
     }
 }
+
+public class CueTests
+{
+    [Fact]
+    public void BeatCuesShowPromptsCallsRainCameraMovesCountsTheDogAndFaces()
+    {
+        Start("MainGame");
+        var seen = new System.Collections.Generic.HashSet<string>();
+        Watch = () =>
+        {
+            foreach (var go in Engine.Objects)
+            {
+                if (!go.activeInHierarchy) continue;
+                if (go.GetComponent<SpriteRenderer>() is SpriteRenderer r) seen.Add("call " + r.sprite?.name);
+                if (go.name == "Num") seen.Add("prompt " + go.GetComponent<MeshRenderer>().material.GetTexture("_MainTex")?.name);
+                if (go.name == "PromptEffect02(Clone)" || go.name == "PromptEffect02") seen.Add("prompt 6");
+                if (go.GetComponent<ParticleSystem>() is ParticleSystem p) seen.Add("rain " + p.emission.rateOverTime);
+                if (go.name == "XiuJiRouDog" || go.name == "DuoShanDog") seen.Add(go.name);
+            }
+            seen.Add("fov " + (int)Camera.main.fieldOfView);
+            seen.Add("face " + Obj("Face")?.GetComponent<MeshRenderer>().material.GetTexture("_MainTex")?.name);
+        };
+        while (Number("Level") < 5) ClearLevel();
+        WaitFor(() => Showing("TapToContinue"), 40, true);
+        string printed = Printed();
+        foreach (var cue in new[] { "call Quick", "call Ready", "call YeeHa", "prompt prompt2", "prompt prompt3", "prompt prompt4", "prompt 6",
+            "rain 10", "rain 20", "rain 50", "rain 110", "rain 150", "fov 82", "fov 76", "fov 70", "fov 94", "fov 100", "fov 106",
+            "XiuJiRouDog", "DuoShanDog", "face face-blush" })
+            Assert.Contains(cue, seen);
+        foreach (var count in new[] { "one", "two", "three", "four", "yee-ha", "ready-go" })
+            Assert.Contains("[sound] " + count, printed);
+    }
+}
+
+public class SettingsInPlayTests
+{
+    static void PunchTheFirstObjectWith(string button)
+    {
+        WaitFor(() => NextNote != null);
+        var note = NextNote;
+        WaitFor(() => Now >= note.accurateBeatTime);
+        Do("press " + button, "release " + button);
+    }
+
+    [Fact]
+    public void SwappedButtonsShowSwappedAndTheRightButtonPunches()
+    {
+        Start("MainGame", () => SettingConfig.SetABKey(false));
+        Assert.Equal("B", SpriteOf("ButtonA"));
+        Assert.Equal("A", SpriteOf("ButtonB"));
+        PunchTheFirstObjectWith("b");
+        Assert.Equal(3, Number("Score"));
+        Assert.Equal("playerHitLeft", Engine.Objects.First(o => o.name.StartsWith("playerHit") && o.activeInHierarchy).name);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void OnAndroidTheSongSoundsAndVibrationGoThroughThePlugins(bool vibrate)
+    {
+        Start("MainGame", () => SettingConfig.SetVibrate(vibrate), android: true);
+        PunchTheFirstObjectWith("a");
+        string printed = Printed();
+        Assert.Contains("Songs/Shooting01/Shooting01.ogg", printed);
+        Assert.Contains("playSound 击中2", printed);
+        Assert.Equal(vibrate, printed.Contains("vibrate 20 ms"));
+        Assert.Equal(3, Number("Score"));
+    }
+}

@@ -28,6 +28,7 @@ public static class Play
         console = new StringWriter();
         Console.SetOut(console);
         heldNote = null;
+        Watch = null;
         SceneManager.LoadScene(scene);
     }
 
@@ -61,6 +62,9 @@ public static class Play
     /// <summary>Half hearts shown red.</summary>
     public static int Life { get { return Engine.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Image>()?.sprite?.name.Contains("red") == true); } }
 
+    /// <summary>Looks at the scene after each frame that WaitFor runs.</summary>
+    public static Action Watch;
+
     /// <summary>Frames until the condition holds; fails after the given seconds.</summary>
     public static void WaitFor(Func<bool> condition, float seconds = 30, bool autoplay = false)
     {
@@ -69,6 +73,7 @@ public static class Play
         {
             Assert.True(Time.realtimeSinceStartup < end, "timed out");
             Engine.Step();
+            Watch?.Invoke();
             if (autoplay) Autoplay();
         }
     }
