@@ -102,7 +102,6 @@ namespace UnityEngine
         float time;
 
         public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
-        public bool isPlaying { get { return playing != null; } }
 
         public void AddClip(AnimationClip clip, string newName) { m_Clips.Add(clip); }
 

@@ -81,9 +81,7 @@ namespace UnityEngine
     {
         [SerializeField] internal float rate, startRotation, startSpeed;
         [SerializeField] internal Vector3 force, velocity;
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
+        public void Play() { }
 
         public EmissionModule emission { get { return new EmissionModule { system = this }; } }
         public ForceOverLifetimeModule forceOverLifetime { get { return new ForceOverLifetimeModule { system = this }; } }
