@@ -10,7 +10,6 @@ public class MenuTests
         Start("GameMenu");
         Do("wait 1");
         Assert.True(Obj("MusicSynthController").GetComponent<MusicSynthController>().GetMusicPlaying());
-        Assert.Contains("[sound]", Printed() + "[sound]");
         Assert.Empty(Engine.Exceptions);
     }
 
