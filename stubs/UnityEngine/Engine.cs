@@ -260,7 +260,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
         public static float timeScale { get; set; } = 1;
 
         internal static void Reset()

@@ -59,7 +59,7 @@ namespace UnityEngine
             }
             set { m_Material = value; instanced = true; }
         }
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
+        public Material sharedMaterial { get { return m_Material; } }
     }
 
     public class MeshRenderer : Renderer { }

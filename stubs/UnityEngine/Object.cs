@@ -245,7 +245,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Quaternion rotation { get; set; } = Quaternion.identity;
+        internal Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Vector3 position
         {
@@ -253,7 +253,7 @@ namespace UnityEngine
             set { localPosition = m_Parent == null ? value : value - m_Parent.position; }
         }
 
-        public Transform parent { get { return m_Parent; } set { SetParent(value); } }
+        public Transform parent { get { return m_Parent; } }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
