@@ -430,6 +430,7 @@ public static class Scenes
         panel.ToggleOn = Add<Toggle>("ToggleOn", panel.transform);
         panel.ToggleOff = Add<Toggle>("ToggleOff", panel.transform);
         panel.ToggleOff.isOn = false;
+        panel.ToggleOn.group = panel.ToggleOff.group = panel.gameObject.AddComponent<ToggleGroup>();
         ValueChanged[panel.ToggleOn.gameObject] = () => panel.ChangeToggleInput(panel.ToggleOn);
         ValueChanged[panel.ToggleOff.gameObject] = () => panel.ChangeToggleInput(panel.ToggleOff);
         panel.CurrentDelay = Label("CurrentDelay", panel.transform);

@@ -6,7 +6,7 @@ using UnityEngine;
 public static class GameSocialManager
 {
     //排行榜ID
-    const string LeaderboardID = "boxing_panda_total_score";
+    const string LeaderboardID = "total_score";
 
     /// <summary>
     /// 上传总分

@@ -23,10 +23,17 @@ public class MenuTests
         Do("slider DelaySlider 0.5");
         Assert.Equal("150ms", Delay());
         Assert.Equal(0.15f, PlayerPrefs.GetFloat("TimeDelay"), 3);
+        bool IsOn(string toggle) => Obj(toggle).GetComponent<UnityEngine.UI.Toggle>().isOn;
         Do("toggle ToggleOff");
         Assert.False(SettingConfig.IsVibrate());
+        Assert.False(IsOn("ToggleOn"));
+        Assert.True(IsOn("ToggleOff"));
+        Do("toggle ToggleOff");
+        Assert.True(IsOn("ToggleOff"));
         Do("toggle ToggleOn");
         Assert.True(SettingConfig.IsVibrate());
+        Assert.True(IsOn("ToggleOn"));
+        Assert.False(IsOn("ToggleOff"));
         Do("click ChangeABButton");
         Assert.False(SettingConfig.IsBandA());
         Assert.Equal(200, Obj("ImageA").GetComponent<RectTransform>().anchoredPosition.x);

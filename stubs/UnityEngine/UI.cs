@@ -50,7 +50,25 @@ namespace UnityEngine.UI
     public class Toggle : Selectable
     {
         [SerializeField] bool m_IsOn = true;
-        public bool isOn { get { return m_IsOn; } set { m_IsOn = value; } }
+        ToggleGroup m_Group;
+        public ToggleGroup group { get { return m_Group; } set { m_Group = value; value.toggles.Add(this); } }
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                // In a group one toggle stays on: turning one on turns the others off, and the
+                // only one on stays on.
+                if (m_Group != null && !value && !m_Group.toggles.Exists(t => t != this && t.m_IsOn)) return;
+                m_IsOn = value;
+                if (m_Group != null && value) foreach (var other in m_Group.toggles) if (other != this) other.m_IsOn = false;
+            }
+        }
+    }
+
+    public class ToggleGroup : Behaviour
+    {
+        internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
     public class Slider : Selectable
