@@ -118,9 +118,9 @@ public class ContinuousSkillsBaseContorller : NoteControllerBase
     /// </summary>
     public virtual void ComputerOffsetTime()
     {
-        // Int_CurCreatNoteCount is below 4 only while computing the gaps that follow notes 1 and
-        // 2. From the gap after note 3 onward, the half-beat interval is used.
-        offsetTime = Int_CurCreatNoteCount < 4 ? oneBeatTime / 3f : oneBeatTime / 2f;
+        // Int_CurCreatNoteCount is at most 4 only while computing the gaps that follow notes 1 to
+        // 3. From the gap after note 4 onward, the half-beat interval is used.
+        offsetTime = Int_CurCreatNoteCount <= 4 ? oneBeatTime / 3f : oneBeatTime / 2f;
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ public class ContinuousSkillsBaseContorller : NoteControllerBase
         noteController.accurateBeatTime = accurateBeatTime + _TotalOffsetTime + _offsettime;
         noteController.minAccutateBeatTime = 0.09f;
         noteController.minDeviationBeatTime = 0.13f;
-        noteController.accurateBtnReleasedTime = noteController.accurateBeatTime + beatData.ActionType * gameController.getCurrentPlayTime(); //this is to compute the long press duration
+        noteController.accurateBtnReleasedTime = noteController.accurateBeatTime + beatData.ActionType * oneBeatTime; //this is to compute the long press duration
         // A strike is judged within 0.09 s of accurateBeatTime as accurate and within 0.13 s as a
         // deviation. After deadlineTime the note counts as missed.
         noteController.deadlineTime = noteController.accurateBeatTime + noteController.minDeviationBeatTime;

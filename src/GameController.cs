@@ -2050,6 +2050,8 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             // Vibration on Android needs m_activity, which is only created in Awake on Android.
             m_activity.CallStatic("vibrator", jo, TIME_VIBRATE);
+            jo.Dispose();
+            jc.Dispose();
         }
     }
     private void playSound(string soundName)

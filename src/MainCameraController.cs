@@ -105,9 +105,7 @@ public class MainCameraController : MonoBehaviour
             float x = Random.Range(-1f, 1f) * magnitude;
             float y = Random.Range(-1f, 1f) * magnitude;
 
-            // X is replaced rather than offset, so the shake centres on x = 0 whatever the
-            // original x was.
-            _camera.transform.position = new Vector3(x, y + orignalPosition.y, orignalPosition.z);//相机震动后的位置
+            _camera.transform.position = new Vector3(x + orignalPosition.x, y + orignalPosition.y, orignalPosition.z);//相机震动后的位置
 
             elapsed += Time.deltaTime;
 

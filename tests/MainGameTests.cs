@@ -95,9 +95,13 @@ public class SkillNoteTests
         WaitFor(() => NextNote != null && NextNote.GOType == type, 20, true);
         var skill = NextNote;
         int combo = Number("Combo");
+        float fourth = 0;
+        Watch = () => { var note = Obj("4")?.GetComponent<NoteController>(); if (note != null) fourth = note.accurateBeatTime; };
         WaitFor(() => !Controller.noteList.Contains(skill), 10, true);
         Assert.Equal(combo + 6, Number("Combo"));
         Assert.Equal(10, Life);
+        // The six-object skill strikes its fourth object one beat after the first: it is due then.
+        if (type == 5) Assert.Equal(skill.accurateBeatTime + skill.oneBeatTime + 0.01f, fourth, 3);
     }
 }
 

@@ -18,6 +18,8 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return (T)Call(methodName, args); }
         public T GetStatic<T>(string fieldName) { return (T)type.GetField(fieldName).GetValue(null); }
+        // No Java reference is held here, so there is nothing to release.
+        public void Dispose() { }
 
         object Call(string methodName, object[] args)
         {
