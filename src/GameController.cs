@@ -998,7 +998,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
         // s gives 60 FPS.
         if ((Time.realtimeSinceStartup - m_LastUpdateShowTime) >= m_UpdateShowDeltaTime)
         {
-            m_FPS = (float)m_FrameUpdate / (Time.realtimeSinceStartup - m_LastUpdateShowTime);
+            m_FPS = m_FrameUpdate / (Time.realtimeSinceStartup - m_LastUpdateShowTime);
             m_FrameUpdate = 0;
             m_LastUpdateShowTime = Time.realtimeSinceStartup;
         }
@@ -1655,7 +1655,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
     {
         if (hitEffect == null)
         {
-            hitEffect = Instantiate(HitEffectPrefab, pos, Quaternion.identity) as GameObject;
+            hitEffect = Instantiate(HitEffectPrefab, pos, Quaternion.identity);
         }
         else
         {
@@ -1682,7 +1682,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
     {
         if (tituiEffect == null)
         {
-            tituiEffect = Instantiate(TituiEffectPrefab, new Vector3(-10f, 44f, 0f), Quaternion.identity) as GameObject;
+            tituiEffect = Instantiate(TituiEffectPrefab, new Vector3(-10f, 44f, 0f), Quaternion.identity);
         }
         else
         {

@@ -13,7 +13,7 @@ public static class GameSocialManager
     /// </summary>
     public static void PostScore(int score)
     {
-        Social.ReportScore((long)score, LeaderboardID, (bool success) =>
+        Social.ReportScore(score, LeaderboardID, (bool success) =>
         {
             Debug.Log("PostScore " + score + (success ? " success" : " failed"));
         });

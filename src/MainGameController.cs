@@ -186,7 +186,7 @@ public class MainGameController : GameController
             "Dead",
             new Parameter[] {
                 new Parameter("songName", config.GetLevelDataWitchLevel(Level).SmName),
-                new Parameter("PlayTime", (double)musicInterface.GetCurrentPlayTime())
+                new Parameter("PlayTime", musicInterface.GetCurrentPlayTime())
             }
         );
         ResultGameOver = MainGameController.FAILUREGAME;

@@ -237,7 +237,7 @@ public class NoviceGameController : GameController {
 		// example index 5 gives slot 3.
 		int  allocation= index / 2;
 		allocation++;
-		Image newwavepoint = Instantiate(HintInformation) as Image;
+		Image newwavepoint = Instantiate(HintInformation);
 		newwavepoint.rectTransform.SetParent(rectTransformparrent);
 		newwavepoint.rectTransform.localScale = new UnityEngine.Vector3(1,1,1);
 		newwavepoint.sprite = PerfactHitSprite;
@@ -269,7 +269,7 @@ public class NoviceGameController : GameController {
 		// 1 with 2-second waves gives 0.5.
 		float curwaveDuring=curTime-(m_Index)*WaveTime;
 		float rate = curwaveDuring / WaveTime;
-		Image newwavepoint = Instantiate(HintInformation) as Image;
+		Image newwavepoint = Instantiate(HintInformation);
 		newwavepoint.rectTransform.SetParent(rectTransformparrent);
 		newwavepoint.rectTransform.localScale = new UnityEngine.Vector3(1,1,1);
 		newwavepoint.sprite = NormalHitSprite;

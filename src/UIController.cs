@@ -155,7 +155,7 @@ public class UIController : MonoBehaviour {
 			// The effect is created once, then reactivated and moved under the chosen heart each
 			// time after that.
 			if(AddlifeEffectObj==null){
-				AddlifeEffectObj=Instantiate(AddlifeEffect) as GameObject;
+				AddlifeEffectObj=Instantiate(AddlifeEffect);
 			}else{
 				AddlifeEffectObj.SetActive(true);
 			}
