@@ -39,7 +39,7 @@ public class AndroidAudioSource
         // For example, name "MenuSong" loads persistentDataPath/Songs/MenuSong/MenuSong.ogg.
         string path = Application.persistentDataPath + "/Songs/" + name + "/" + name + ".ogg";
 
-        bool b = m_activity.CallStatic<bool>("Load", path);
+        m_activity.CallStatic<bool>("Load", path);
 
         Debug.Log("UnityAndroidPlugin Load() " + path);
 

@@ -191,8 +191,7 @@ public class ContinuousSkillsBaseContorller : NoteControllerBase
             // and is pooled and hidden at once instead of flying away.
             if (_index == 5 && noteController.GOType == (int)GameConfig.PrefabEnum.Stool)
             {
-                Vector3 目标位置 = new Vector3(noteController.gameObject.transform.position.x, noteController.gameObject.transform.position.y, noteController.gameObject.transform.position.z);
-                Instantiate(gameController.ParticleStool, 目标位置, Quaternion.identity);
+                Instantiate(gameController.ParticleStool, noteController.transform.position, Quaternion.identity);
                 PoolMgr.Instance().ReturnNoteToPool(noteController);
                 noteController.gameObject.SetActive(false);
                 gameController.PlayAudio("HitCrushSoundClip");

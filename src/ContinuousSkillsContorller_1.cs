@@ -91,7 +91,6 @@ public class ContinuousSkillsContorller_1 : ContinuousSkillsBaseContorller
                 yield return new WaitForSeconds(0.02f);
                 break;
             }
-            NoteController _Notec = List_NoteControllers[_StartIndex];
             // Notes 1 to 4 always count as accurate hits. Only the first and last notes use the
             // judged _type.
             if (_StartIndex > 0 && _StartIndex < 5)

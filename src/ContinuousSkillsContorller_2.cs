@@ -80,7 +80,7 @@ public class ContinuousSkillsContorller_2 : ContinuousSkillsBaseContorller
         // The Bomb's timing is offset by one full beat from the skill's beat time.
         NoteController tempNoteController = InstantiateNoteGameObject(_goType, oneBeatTime);
 
-        Vector3 目标位置 = List_NoteControllers[0].transform.position + new Vector3(0, 0, 0);
+        Vector3 目标位置 = List_NoteControllers[0].transform.position;
         // The explosion particle is created once and then moved and re-enabled on later uses.
         if (jiutongbaozha == null)
         {

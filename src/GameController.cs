@@ -236,8 +236,6 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
     //判断是否有焦点
     public static bool HasFocus = true;
 
-    private static Dictionary<string, int> rr;
-
     private void Awake()
     {
         Application.targetFrameRate = 60;

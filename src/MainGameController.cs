@@ -414,8 +414,7 @@ public class MainGameController : GameController
                 PlayAudio("GameOverWinClip");
                 break;
             case MainGameController.PASSALLGAME:
-                Vector3 vector32 = new Vector3(15.0f, 0.0f, 0.0f);
-                EvaluateAnimation = GameObject.Instantiate(PassthroughAnimation_prefab[0], vector32, Quaternion.identity);
+                EvaluateAnimation = GameObject.Instantiate(PassthroughAnimation_prefab[0], new Vector3(15.0f, 0.0f, 0.0f), Quaternion.identity);
                 PlayAudio("GameOverWinClip");
                 break;
             default:

@@ -77,7 +77,7 @@ public class NoviceGameController : GameController {
 		// Past the last level the level is clamped back to the level count and the mode ends
 		// instead of loading data.
 		if (Level <= config.GetLevelCount ()) {
-			loopCount = config.GetLevelDataWitchLevel (Level).UnitCount+0;
+			loopCount = config.GetLevelDataWitchLevel (Level).UnitCount;
 			musicInterface.StopPlay();
 			CanbeBackClick=false;
 			mAutoLoopOn=true;
