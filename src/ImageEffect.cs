@@ -39,38 +39,38 @@ public class ImageEffect : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// When _b is true, the prompt is marked as an accurate hit time and _state chooses the A or B
-	/// button sprite. Any other state leaves the sprite unchanged.
+	/// When _isAccurateHitTime is true, the prompt is marked as an accurate hit time and _state
+	/// chooses the A or B button sprite. Any other state leaves the sprite unchanged.
 	/// </summary>
-	public void SetNoviceUISprite(int j,bool _b,int _state) {
-		if (_b) {
-			MyNovice [j].iSaccurateHitTime = true;
+	public void SetNoviceUISprite(int _index,bool _isAccurateHitTime,int _state) {
+		if (_isAccurateHitTime) {
+			MyNovice [_index].iSaccurateHitTime = true;
 			switch (_state) 
 			{
 			case 1:
-				MyNovice[j].gameObject.GetComponent<Image> ().sprite = APressed;
+				MyNovice[_index].gameObject.GetComponent<Image> ().sprite = APressed;
 				break;
 			case 2:
-				MyNovice[j].gameObject.GetComponent<Image> ().sprite = BPresseding;
+				MyNovice[_index].gameObject.GetComponent<Image> ().sprite = BPresseding;
 				break;
 			case 3:
-				MyNovice[j].gameObject.GetComponent<Image> ().sprite = BPressed;
+				MyNovice[_index].gameObject.GetComponent<Image> ().sprite = BPressed;
 				break;
 			case 4:
-				MyNovice[j].gameObject.GetComponent<Image> ().sprite = BReleased;
+				MyNovice[_index].gameObject.GetComponent<Image> ().sprite = BReleased;
 				break;
 			case 5:
-				MyNovice[j].gameObject.GetComponent<Image> ().sprite = APresseding;
+				MyNovice[_index].gameObject.GetComponent<Image> ().sprite = APresseding;
 				break;
 			case 6:
-				MyNovice[j].gameObject.GetComponent<Image> ().sprite = AReleased;
+				MyNovice[_index].gameObject.GetComponent<Image> ().sprite = AReleased;
 				break;
 			default:
 				break;
 			}
 		} else{
-			MyNovice [j].iSaccurateHitTime = false;
-			MyNovice[j].gameObject.GetComponent<Image> ().sprite = normal;
+			MyNovice [_index].iSaccurateHitTime = false;
+			MyNovice[_index].gameObject.GetComponent<Image> ().sprite = normal;
 		}
 	}
 	public void setspritenormal() {

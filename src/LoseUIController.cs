@@ -69,13 +69,13 @@ public class LoseUIController : MonoBehaviour {
 		} else {
 			failAppraiseImage.sprite = DiedEvaluateSprite [3];
 		}
-		int _score1 = 0;
+		int _bestScore = 0;
 		if (PlayerPrefs.HasKey("score"))
 		{
-			_score1 = PlayerPrefs.GetInt("score");
+			_bestScore = PlayerPrefs.GetInt("score");
 		}
 		// A score at or above a nonzero saved best replaces the rating with the fifth sprite.
-		if (_score1 != 0 && _score >= _score1)
+		if (_bestScore != 0 && _score >= _bestScore)
 			failAppraiseImage.sprite = DiedEvaluateSprite [4];
 		
     }
@@ -227,8 +227,8 @@ public class LoseUIController : MonoBehaviour {
 		gameController.LoadGame();
 		ShowEvaluateUI(4);
 	}
-	void RewardCloseCallBack(bool _b){
-		if (_b) {
+	void RewardCloseCallBack(bool _isRewarded){
+		if (_isRewarded) {
 			gameController.Reborn ();
 		} else {
 			ReturnMenu();

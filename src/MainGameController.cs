@@ -359,57 +359,57 @@ public class MainGameController : GameController
         switch (_resultGame)
         {
             case MainGameController.FAILUREGAME:
-                Vector3 vector3 = new Vector3(30.0f, 10.0f, 0.0f);
+                Vector3 diedAnimationPosition = new Vector3(30.0f, 10.0f, 0.0f);
                 // Levels below 1 use the first prefab. Levels above 3 all share index 3.
                 if (Level <= 1)
                 {
-                    EvaluateAnimation = GameObject.Instantiate(DiedEvaluateAnimation_Prefab[0], vector3, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(DiedEvaluateAnimation_Prefab[0], diedAnimationPosition, Quaternion.identity);
                 }
                 else if (Level == 2)
                 {
-                    vector3 = new Vector3(30.0f, 7.0f, 0.0f);
-                    EvaluateAnimation = GameObject.Instantiate(DiedEvaluateAnimation_Prefab[1], vector3, Quaternion.identity);
+                    diedAnimationPosition = new Vector3(30.0f, 7.0f, 0.0f);
+                    EvaluateAnimation = GameObject.Instantiate(DiedEvaluateAnimation_Prefab[1], diedAnimationPosition, Quaternion.identity);
                 }
                 else if (Level == 3)
                 {
-                    EvaluateAnimation = GameObject.Instantiate(DiedEvaluateAnimation_Prefab[2], vector3, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(DiedEvaluateAnimation_Prefab[2], diedAnimationPosition, Quaternion.identity);
                 }
                 else
                 {
-                    EvaluateAnimation = GameObject.Instantiate(DiedEvaluateAnimation_Prefab[3], vector3, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(DiedEvaluateAnimation_Prefab[3], diedAnimationPosition, Quaternion.identity);
                 }
                 PlayAudio("GameOverFailClip");
                 break;
             case MainGameController.ADVANCEDGAME:
-                Vector3 vector31 = new Vector3(30.0f, 15.0f, 0.0f);
+                Vector3 victoryAnimationPosition = new Vector3(30.0f, 15.0f, 0.0f);
                 if (Level <= 1)
                 {
-                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[0], vector31, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[0], victoryAnimationPosition, Quaternion.identity);
                 }
                 else if (Level == 2)
                 {
-                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[1], vector31, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[1], victoryAnimationPosition, Quaternion.identity);
                 }
                 else if (Level == 3)
                 {
-                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[2], vector31, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[2], victoryAnimationPosition, Quaternion.identity);
                 }
                 else if (Level == 4)
                 {
-                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[3], vector31, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[3], victoryAnimationPosition, Quaternion.identity);
                 }
                 else if (Level == 5)
                 {
-                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[4], vector31, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[4], victoryAnimationPosition, Quaternion.identity);
                 }
                 else if (Level == 6)
                 {
-                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[5], vector31, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[5], victoryAnimationPosition, Quaternion.identity);
                 }
                 else
                 {
                     // Levels 7 and above share index 6, so seven prefabs are required.
-                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[6], vector31, Quaternion.identity);
+                    EvaluateAnimation = GameObject.Instantiate(victoryAnimation_Prefab[6], victoryAnimationPosition, Quaternion.identity);
                 }
                 PlayAudio("GameOverWinClip");
                 break;

@@ -20,7 +20,7 @@ public class NoviceGameController : GameController {
 	public Image HintInformation;
 	public Button Skipbutton;
 	public NoviceEvaluateController noviceEvaluateController;
-	float m_Index=-1;
+	float m_WaveIndex=-1;
 	private bool mAutoLoopOn=true;
 
 	void Start ()
@@ -82,9 +82,9 @@ public class NoviceGameController : GameController {
 			CanbeBackClick=false;
 			mAutoLoopOn=true;
 			StartCoroutine(LoadNextLevelCoroutine());
-			// m_Index is reset to -1 because OnMusicNextWave increments it before the first wave,
-			// making the first wave index 0.
-			m_Index = -1;
+			// m_WaveIndex is reset to -1 because OnMusicNextWave increments it before the first
+			// wave, making the first wave index 0.
+			m_WaveIndex = -1;
 			RefreshLevelText();
 			// loopCount is reset to 0 here, so the UnitCount value assigned above does not survive
 			// this method.
@@ -103,7 +103,7 @@ public class NoviceGameController : GameController {
 	public override void OnMusicEnd (int optFlag)
 	{
 		// Every music end restarts wave indexing; the game only restarts while auto-looping is on.
-		m_Index = -1;
+		m_WaveIndex = -1;
 		if (mAutoLoopOn) {
 			StartGame ();
 		}
@@ -179,9 +179,9 @@ public class NoviceGameController : GameController {
 				}
 			}
 
-			// m_Index counts waves since the last reset and is used by CreateHintSpotOnOtherHit to
-			// find the time within the current wave.
-			m_Index += 1;
+			// m_WaveIndex counts waves since the last reset and is used by CreateHintSpotOnOtherHit
+			// to find the time within the current wave.
+			m_WaveIndex += 1;
 	}
 	bool GetCurBeatIsHit(int _Index){
 		// Looks back at most nine earlier beats; a beat is a hit if an earlier beat with a body
@@ -267,7 +267,7 @@ public class NoviceGameController : GameController {
 		float curTime = getCurrentPlayTime() + musicInterface.GetMusicOffset();
 		// rate is the fraction of the current wave already played; for example 3 seconds into wave
 		// 1 with 2-second waves gives 0.5.
-		float curwaveDuring=curTime-(m_Index)*WaveTime;
+		float curwaveDuring=curTime-(m_WaveIndex)*WaveTime;
 		float rate = curwaveDuring / WaveTime;
 		Image newwavepoint = Instantiate(HintInformation);
 		newwavepoint.rectTransform.SetParent(rectTransformparrent);
@@ -287,7 +287,7 @@ public class NoviceGameController : GameController {
 			tmpVec3=new Vector3(tmppostion,Thefifthchide.anchoredPosition3D.y,Thefifthchide.anchoredPosition3D.z);
 		}
 		newwavepoint.rectTransform.anchoredPosition3D=tmpVec3;
-		Debug.Log ("curtime    "+curTime+"_postion    " + tmppostion+"_rate    "+rate+"index     "+ m_Index+"_offsetTime    "+curwaveDuring+"WaveTime    "+WaveTime);
+		Debug.Log ("curtime    "+curTime+"_postion    " + tmppostion+"_rate    "+rate+"index     "+ m_WaveIndex+"_offsetTime    "+curwaveDuring+"WaveTime    "+WaveTime);
 	}
 	public override void InitConfig ()
 	{

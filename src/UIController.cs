@@ -76,14 +76,14 @@ public class UIController : MonoBehaviour {
 	// 更新游戏内关卡
 	public void UpdateLevel(int leveltext=1,int levelCount=0)
 	{
-		string combo=leveltext.ToString();
+		string LevelDigits=leveltext.ToString();
 		// The level number is right-aligned: its units digit always goes in the last image. The
 		// level count below is left-aligned like the score.
 		for(int i=0;i<levelImage.Length;i++)
 		{
-			if(i<combo.Length)
+			if(i<LevelDigits.Length)
 			{
-				string levelValue=combo.Substring(combo.Length-1-i,1);
+				string levelValue=LevelDigits.Substring(LevelDigits.Length-1-i,1);
 				levelImage[levelImage.Length-1-i].gameObject.SetActive(true);
 				levelImage[levelImage.Length-1-i].sprite=numberSprite[int.Parse(levelValue)];
 			}
@@ -93,12 +93,12 @@ public class UIController : MonoBehaviour {
 			}
 		}
 
-		string combo1=levelCount.ToString();
+		string LevelCountDigits=levelCount.ToString();
 		for(int i=0;i<levelCountImage.Length;i++)
 		{
-			if(i<combo1.Length)
+			if(i<LevelCountDigits.Length)
 			{
-				string levelValue=combo1.Substring(i,1);
+				string levelValue=LevelCountDigits.Substring(i,1);
 				levelCountImage[i].gameObject.SetActive(true);
 				levelCountImage[i].sprite=numberSprite[int.Parse(levelValue)];
 			}
