@@ -160,8 +160,8 @@ public class ContinuousSkillsBaseContorller : NoteControllerBase
         // Each note's judgement time is the skill's beat time plus its accumulated offset plus the
         // small 0.01 nudge.
         noteController.accurateBeatTime = accurateBeatTime + _TotalOffsetTime + _offsettime;
-        noteController.minAccutateBeatTime = 0.09f;
-        noteController.minDeviationBeatTime = 0.13f;
+        noteController.minAccutateBeatTime = GameController.PerfectPunchTime;
+        noteController.minDeviationBeatTime = GameController.NonePerfectPunchTime;
         noteController.accurateBtnReleasedTime = noteController.accurateBeatTime + beatData.ActionType * oneBeatTime; //this is to compute the long press duration
         // A strike is judged within 0.09 s of accurateBeatTime as accurate and within 0.13 s as a
         // deviation. After deadlineTime the note counts as missed.

@@ -1006,7 +1006,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
             // Only the oldest note, at index 0, is ever judged. Notes are added in spawn order, so
             // the head of the list is the next one due.
             NoteControllerBase note = noteList[0];
-            if (note.GOType == 5 || note.GOType == 6)
+            if (note.GOType == (int)GameConfig.PrefabEnum.Skill1 || note.GOType == (int)GameConfig.PrefabEnum.Skill2)
             {
                 isLianjiState = true;
                 // A continuous note stays open for TapContinueTime beats past its deadline and is
@@ -1028,7 +1028,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
                     currentLongTapNote = null;
                     LongTaping = false;
                     PlayAudio("miss");
-                    if (note.GOType == 6)
+                    if (note.GOType == (int)GameConfig.PrefabEnum.Skill2)
                     {
                         avatarController.isSkillStart = false;
                     }
@@ -1099,7 +1099,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
                 NoteControllerBase note = noteList[0];
                 // On a type 6 note the non kick button is routed to the two button handler with
                 // kicking off. Without that it would treat the note as a plain tap.
-                if (note.GOType == 6)
+                if (note.GOType == (int)GameConfig.PrefabEnum.Skill2)
                 {
                     SkilltohitTitui = false;
                     OnPlayBtnAandBPressed();
@@ -1136,7 +1136,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
             if (noteList.Count > 0)
             {
                 NoteControllerBase note = noteList[0];
-                if (note.GOType == 6)
+                if (note.GOType == (int)GameConfig.PrefabEnum.Skill2)
                 {
                     SkilltohitTitui = false;
                     OnPlayBtnAandBPressed();
@@ -1177,7 +1177,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
             {
                 // A kick press on a type 6 note is scored as a single click and removed at once,
                 // so it never becomes a long hold.
-                if (note.GOType == 6 && SkilltohitTitui)
+                if (note.GOType == (int)GameConfig.PrefabEnum.Skill2 && SkilltohitTitui)
                 {
                     ClickContinuousSkillsHandler(note);
                     note.isHit = false;
@@ -1248,11 +1248,11 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
         // Otherwise it shows the whiff pose.
         if (null != currentLongTapNote && currentLongTapNote.isHit)
         {
-            if (currentLongTapNote.GOType == 5)
+            if (currentLongTapNote.GOType == (int)GameConfig.PrefabEnum.Skill1)
             {
                 avatarController.PlayerHitSkill_Comb6(true);
             }
-            else if (currentLongTapNote.GOType == 6)
+            else if (currentLongTapNote.GOType == (int)GameConfig.PrefabEnum.Skill2)
                 avatarController.PlayerHitSkill_Combo3();
         }
         else
@@ -1281,11 +1281,11 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
                     int PerfectCount = 0;
                     // The extra index for the release smile is 4 for type 5 and 2 for type 6,
                     // measured from the note index.
-                    if (currentLongTapNote.GOType == 5)
+                    if (currentLongTapNote.GOType == (int)GameConfig.PrefabEnum.Skill1)
                     {
                         PerfectCount = 4;
                     }
-                    else if (currentLongTapNote.GOType == 6)
+                    else if (currentLongTapNote.GOType == (int)GameConfig.PrefabEnum.Skill2)
                         PerfectCount = 2;
                     if (this as NoviceGameController)
                     {
@@ -1302,7 +1302,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
                 }
                 if (currentLongTapNote.isHit)
                 {
-                    if (currentLongTapNote.GOType == 6)
+                    if (currentLongTapNote.GOType == (int)GameConfig.PrefabEnum.Skill2)
                     {
                         avatarController.PlayerHitSkill_titui();
                         InstanceTituieffect();
@@ -1333,7 +1333,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
                 }
                 ContinuousUpPassHitCallBack();
                 if (currentLongTapNote.isHit)
-                    if (currentLongTapNote.GOType == 6)
+                    if (currentLongTapNote.GOType == (int)GameConfig.PrefabEnum.Skill2)
                     {
                         avatarController.PlayerHitSkill_titui();
                     }
@@ -1342,7 +1342,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
             {
                 continuity6ComobSuccessCount = 0;
                 avatarController.hit2 = false;
-                if (currentLongTapNote.GOType == 6)
+                if (currentLongTapNote.GOType == (int)GameConfig.PrefabEnum.Skill2)
                 {
                     avatarController.isSkillStart = false;
                 }
@@ -1384,7 +1384,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
 
                 // Body types 3 and 4 are struck with the right hand animation, and all others with
                 // the left.
-                if (note.beatData.BodyType == 4 || note.beatData.BodyType == 3)
+                if (note.beatData.BodyType == (int)GameConfig.PrefabEnum.Stool || note.beatData.BodyType == (int)GameConfig.PrefabEnum.Brick)
                     avatarController.PlayerHitRightAnimation();
                 else
                     avatarController.PlayerHitLeftAnimation();
@@ -1405,13 +1405,13 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
     {
         if (note == null)
         {
-            if (beatData.BodyType == 5)
+            if (beatData.BodyType == (int)GameConfig.PrefabEnum.Skill1)
             {
                 var gameobject = new GameObject();
                 gameobject.name = "PlayerSkill1";
                 note = gameobject.AddComponent<ContinuousSkillsContorller_1>();// 添加技能1药水组件
             }
-            else if (beatData.BodyType == 6)
+            else if (beatData.BodyType == (int)GameConfig.PrefabEnum.Skill2)
             {
                 var gameobject = new GameObject();
                 gameobject.name = "PlayerSkill2";
@@ -1526,7 +1526,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
     /// </summary>
     bool IsContinuousSkillNote(NoteControllerBase controllerBase)
     {
-        if (controllerBase.GOType == 5 || controllerBase.GOType == 6)
+        if (controllerBase.GOType == (int)GameConfig.PrefabEnum.Skill1 || controllerBase.GOType == (int)GameConfig.PrefabEnum.Skill2)
         {
             return true;
         }
@@ -1547,7 +1547,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
 
         if (dis <= note.minAccutateBeatTime)
         {
-            if (note.GOType == 6)
+            if (note.GOType == (int)GameConfig.PrefabEnum.Skill2)
             {
                 currentLongTapNote = note as ContinuousSkillsBaseContorller;
                 currentLongTapNote.isHit = true;
@@ -1594,7 +1594,7 @@ public class GameController : GameControllerBase, IMusicBeatsListener, PlayBtnAc
             InstanceHiteffect(note.transform.position + hitEffectoffset);
             // A press from the two button path, and object types 1, 2 and 7, use the normal hit
             // sound. Other single clicks use the heavy one.
-            if (!isClick || note.GOType == 1 || note.GOType == 2 || note.GOType == 7)
+            if (!isClick || note.GOType == (int)GameConfig.PrefabEnum.Busketball || note.GOType == (int)GameConfig.PrefabEnum.WhiteCap || note.GOType == (int)GameConfig.PrefabEnum.LiuLian)
             {
                 PlayAudio("HitAverageSoundClip");
             }

@@ -73,7 +73,7 @@
                 // NotesValue must be numeric text or int.Parse throws. Body types 5 and 6 count as
                 // show-time notes; every other code counts as a rhythm note.
                 BeatData beat = AnalysisBeatValue(int.Parse(notesDatas[j].NotesValue));
-                if (beat.BodyType == 5 || beat.BodyType == 6)
+                if (beat.BodyType == (int)GameConfig.PrefabEnum.Skill1 || beat.BodyType == (int)GameConfig.PrefabEnum.Skill2)
                 {
                     showTimeNoteCount++;
                 }

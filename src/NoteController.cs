@@ -11,7 +11,7 @@ public class NoteController : NoteControllerBase
 	public Transform RealBody;//自旋转
 	public Transform Shadow;//阴影
 
-	private float GravityY = 900; // 重力系数
+	private float GravityY = DEFAULT_GRAVITY; // 重力系数
 	private const float DEFAULT_GRAVITY = 900; // 重力系数
 	private Vector3 ThrowPosition;
 	private const float WindVelocityX = 60;
@@ -22,7 +22,7 @@ public class NoteController : NoteControllerBase
 
 	public float PunchPosX = -18;
 	public float PunchPosY = 47;
-	public float PunchPosZ = 8.2f;
+	public float PunchPosZ = DefaultPunchPosZ;
 	
 	// 准确击打动画
 	private const float accuratePunchSpeedX = 380; // 准确击打时的初始速度（前后移）

@@ -200,27 +200,27 @@ public class NoviceGameController : GameController {
 		// Checks are ordered, so a type 5 beat two back wins over one three back, and type 5
 		// always wins over type 6; -1 means no match.
 		if (beatData.Count >= 2) {
-			if (beatData [beatData.Count - 2].BodyType == 5) {
+			if (beatData [beatData.Count - 2].BodyType == (int)GameConfig.PrefabEnum.Skill1) {
 				return 2;
 			}
 		}
 		if (beatData.Count >= 3) {
-			if (beatData [beatData.Count - 3].BodyType == 5) {
+			if (beatData [beatData.Count - 3].BodyType == (int)GameConfig.PrefabEnum.Skill1) {
 				return 3;
 			}
 		}
 		if (beatData.Count >= 4) {
-			if (beatData [beatData.Count - 4].BodyType == 5) {
+			if (beatData [beatData.Count - 4].BodyType == (int)GameConfig.PrefabEnum.Skill1) {
 				return 4;
 			}
 		}
 		if (beatData.Count >= 2) {
-			if (beatData [beatData.Count - 2].BodyType == 6) {
+			if (beatData [beatData.Count - 2].BodyType == (int)GameConfig.PrefabEnum.Skill2) {
 				return 5;
 			}
 		}
 		if (beatData.Count >= 3) {
-			if (beatData [beatData.Count - 3].BodyType == 6) {
+			if (beatData [beatData.Count - 3].BodyType == (int)GameConfig.PrefabEnum.Skill2) {
 				return 6;
 			}
 		}
@@ -274,7 +274,7 @@ public class NoviceGameController : GameController {
 		newwavepoint.rectTransform.localScale = new UnityEngine.Vector3(1,1,1);
 		newwavepoint.sprite = NormalHitSprite;
 		Vector3 tmpVec3=Firstchide.anchoredPosition3D;
-		float tmppostion=40;
+		float tmppostion=InitPostion;
 		// The first half of a wave maps to the first row and the second half to the fifth row,
 		// each half stretched across WaveWidth from InitPostion; for example a rate of 0.25 gives
 		// 0.5 * 560 + 40 = 320. The split is at 7/16, so rates between 7/16 and 1/2 land slightly

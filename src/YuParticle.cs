@@ -94,7 +94,7 @@ public class YuParticle : MonoBehaviour
 
         // Converts degrees to radians (π/180), the unit startRotation uses; 20 degrees becomes
         // about 0.349.
-        _mainstart.startRotation = 0.017453292f * _startRotation;
+        _mainstart.startRotation = Mathf.Deg2Rad * _startRotation;
         _mainstart.startSpeed = _startmainSpeed;
 
         pivot.pivot = _pivot;

@@ -43,6 +43,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Deg2Rad = (float)System.Math.PI / 180f;
         public static float Abs(float f) { return System.Math.Abs(f); }
         public static float Lerp(float a, float b, float t) { t = t < 0 ? 0 : t > 1 ? 1 : t; return a + (b - a) * t; }
     }
